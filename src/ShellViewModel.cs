@@ -1,13 +1,8 @@
-using SoltaRia.BookService.Core;
 using SoltaRia.BookService.Core.Interfaces;
 using SoltaRia.BookService.Core.Messages;
-using SoltaRia.BookService.Core.Model.BookInfo;
-using SoltaRia.BookService.Core.Model.OpdsInfo;
-using SoltaRia.BookService.Opds.Events;
 using SoltaRia.BookService.Opds.ViewModels;
 using SoltaRia.BookService.View;
 using SoltaRia.BookService.View.Helpers;
-using SoltaRia.BookService.View.IViews;
 using SoltaRia.BookService.View.ViewModels;
 using MeltaDex.Helper;
 using MeltaDex.Strings;
@@ -50,6 +45,39 @@ namespace MeltaDex
         private LibraryMenuItem selectedMenu;
         private bool isOpenOptions;
         private bool isOpenMenu;
+
+        public ShellViewModel(IEventAggregator eventAggregator, LibraryViewModel libraryViewModel, OptionsViewModel optionsViewModel, BookViewModelFactory bookViewModelFactory)
+        {
+            EventAggregator = eventAggregator;
+            LibraryViewModel = libraryViewModel;
+            OptionsViewModel = optionsViewModel;
+            this.bookViewModelFactory = bookViewModelFactory;
+
+            EventAggregator.SubscribeOnUIThread(this);
+
+            OpenBookCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenBook());
+            OpenLibraryCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenLibrary());
+            OpenOpdsCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ActivateOpdsView());
+            OpenAEMCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenElveTo());
+            OpenHighlightsCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ActivateHighlightsView());
+            ReloadLibraryCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ReloadLibrary());
+            ClearAllCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ClearAll());
+            OpenMyLibraryDrawer = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenMyLibraryDrawerMethod());
+            Search = new SoltaRia.Common.Base.DelegateCommand<object>(_ => SearchMethod());
+
+            // The order is the one SelectMenu relies on: library, catalog, highlights.
+            MenuItems = new List<LibraryMenuItem>
+            {
+                new LibraryMenuItem(Strings.Strings.MyLibrary, OpenLibraryCommand),
+                new LibraryMenuItem(Strings.Strings.OPDSCatalogs, OpenOpdsCommand),
+                new LibraryMenuItem(Strings.Strings.Highlights, OpenHighlightsCommand)
+            };
+
+            LastMessageQueue = new SnackbarMessageQueue();
+            MyMessageQueue = new SnackbarMessageQueue();
+
+            SetDisplayTitle();
+        }
 
         public IEventAggregator EventAggregator { get; }
 
@@ -352,17 +380,17 @@ namespace MeltaDex
 
         private void OpenElveTo()
         {
-            ProgramHelper.OpenElveTo();
+            ProgramHelper.OpenTorlafenEbooksManager();
         }
 
         private async void ClearAll()
         {
-            await EventAggregator.PublishOnUIThreadAsync(Message.ClearAll);
+            await EventAggregator.PublishOnUIThreadAsync(Message.ClearBooks);
         }
 
         public async void OpenBook()
         {
-            await EventAggregator.PublishOnUIThreadAsync(Message.OpenFileDialog);
+            await EventAggregator.PublishOnUIThreadAsync(Message.AddBook);
         }
 
         public async void OpenLibrary()
@@ -372,7 +400,7 @@ namespace MeltaDex
 
         public async void ReloadLibrary()
         {
-            await EventAggregator.PublishOnUIThreadAsync(Message.ReloadLibrary);
+            await EventAggregator.PublishOnUIThreadAsync(Message.ReloadBooks);
         }
 
         public double ActualWidth
@@ -457,7 +485,7 @@ namespace MeltaDex
         {
             switch (message)
             {
-                case Message.ReloadBookTitle:
+                case Message.TitleChanged:
                     SetDisplayTitle();
                     break;
 
@@ -474,14 +502,16 @@ namespace MeltaDex
                     IsBusy = false;
                     break;
 
-                // Both errors close the current view and fall back as in
-                // DeactivateCurrentViewAsync.
+                // Both errors, and the reader closing, close the current view and fall back as
+                // in DeactivateCurrentViewAsync.
                 case Message.ErrorBook:
                 case Message.ErrorZip:
+                case Message.CloseReader:
                     await DeactivateCurrentViewAsync();
                     break;
 
                 case Message.LibraryInfoEmpty:
+                case Message.Home:
                     await ActivateLibraryView();
                     break;
             }
@@ -521,6 +551,10 @@ namespace MeltaDex
 
                 case Message.ErrorPassword:
                     await MessageDialogHelper.EnterPasswordDialogAsync(message);
+                    break;
+
+                case Message.ShowBookImmediately:
+                    ShowLastMessage(message.Book);
                     break;
             }
         }
@@ -566,7 +600,7 @@ namespace MeltaDex
 
         public Task HandleAsync(TextMessage message, CancellationToken cancellationToken)
         {
-            if (message.Messages == Message.WaitMessage)
+            if (message.Messages == Message.WaitMessage || message.Messages == Message.EbookWasAdded)
             {
                 ShowTopMessage(message.Error);
             }

@@ -1,7 +1,6 @@
 using System.Collections.Specialized;
 using SoltaRia.BookService.Core.Interfaces;
 using SoltaRia.BookService.Core.Models;
-using SoltaRia.BookService.View.Models;
 
 namespace MeltaDex.Controllers
 {

@@ -1,4 +1,3 @@
-using SoltaRia.Common;
 using MeltaDex.ViewModels;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Linq;
-using SoltaRia.BookService.Opds.Models;
 using MeltaDex.ViewModels;
 
 #pragma warning disable CS1591

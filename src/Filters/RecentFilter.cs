@@ -1,5 +1,3 @@
-using SoltaRia.BookService.Core.Extensions;
-using SoltaRia.BookService.Opds.Models;
 using MeltaDex.ViewModels;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,11 +1,9 @@
-using SoltaRia.BookService.View;
 using Caliburn.Micro;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
-using SoltaRia.BookService.Core;
 using SoltaRia.BookService.Core.Interfaces;
 using SoltaRia.BookService.Core.Messages;
 using SoltaRia.BookService.Core.Models;

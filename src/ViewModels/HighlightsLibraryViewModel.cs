@@ -3,26 +3,15 @@ using System.Data;
 using System.Linq;
 using System.Security.Policy;
 using System.Threading.Tasks;
-using SoltaRia.BookService.Core;
 using SoltaRia.BookService.Core.Messages;
 using SoltaRia.BookService.View.ViewModels;
-using SoltaRia.Opds.Core.Http;
 using Caliburn.Micro;
 using SoltaRia.BookService.Core.Models;
-using SoltaRia.BookService.View;
-using SoltaRia.BookService.View.Search;
 using SoltaRia.Common;
-using MeltaDex.Services;
-using MahApps.Metro.Controls.Dialogs;
 using System.ComponentModel;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Data;
-using SoltaRia.Wpf.MvvmCommands;
-using GongSolutions.Wpf.DragDrop.Utilities;
-using ProgressResult = SoltaRia.BookService.Core.ProgressResult;
-using SoltaRia.Wpf.EventsArgs;
-using System.ComponentModel.Composition;
 using System.Windows.Documents;
 
 namespace MeltaDex.ViewModels
@@ -154,7 +143,7 @@ namespace MeltaDex.ViewModels
 
         public async Task Remove(BaseHighlightViewModel<IHighlight> context)
         {
-            await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new HighlightMessage(Message.Remove, context.Highlight));
+            await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new HighlightMessage(Message.RemoveHighlight, context.Highlight));
             // Filter again after publishing the removal so empty books drop out.
             RefreshFilter();
         }

@@ -2,9 +2,7 @@ using SoltaRia.BookService.Core;
 using SoltaRia.BookService.Core.Helpers;
 using SoltaRia.BookService.Core.Interfaces;
 using SoltaRia.BookService.Core.Messages;
-using SoltaRia.BookService.View;
 using SoltaRia.BookService.View.Helpers;
-using SoltaRia.BookService.View.ViewModels;
 using SoltaRia.Common;
 using SoltaRia.Common.Base;
 using MeltaDex.MeltaDexMessages;
@@ -77,6 +75,19 @@ namespace MeltaDex.ViewModels
                 isMyLibraryDrawerOpen = value;
                 NotifyOfPropertyChange(() => IsMyLibraryDrawerOpen);
             }
+        }
+
+        public LibraryViewModel(IEventAggregator eventAggregator)
+        {
+            Books = new ContinuousCollection<LibraryBookViewModel>();
+            BooksCollection = new CollectionViewSource { Source = Books };
+            BooksCollection.Filter += BooksCollection_Filter;
+            Books.CollectionChanged += Books_CollectionChanged;
+            FilterStackViewModel = new FilterStackViewModel(Books);
+            RemoveDropHandlerLibraryView = new RemoveDropHandlerLibraryView(this);
+            Search = new DelegateCommand<object>(_ => SearchMethod());
+
+            eventAggregator.SubscribeOnUIThread(this);
         }
 
         private ILibraryView libraryView;
@@ -396,7 +407,7 @@ namespace MeltaDex.ViewModels
                     await LoadBooksAsync();
                     break;
                 }
-                case Message.RefreshBooks:
+                case Message.BookViewChanged:
                 {
                     foreach (LibraryBookViewModel book in Books)
                     {
@@ -404,6 +415,12 @@ namespace MeltaDex.ViewModels
                     }
 
                     // Refreshing reruns BooksCollection_Filter for every item.
+                    BooksCollectionView.Refresh();
+                    break;
+                }
+                case Message.LightBooks:
+                {
+                    // A filter was chosen: the shelf shows the chosen books.
                     BooksCollectionView.Refresh();
                     break;
                 }
@@ -515,7 +532,7 @@ namespace MeltaDex.ViewModels
                 {
                     filter.RefreshResults();
 
-                    var item = filter?.Results.FirstOrDefault(b => b.Equals(libraryBook));
+                    var item = filter.Results?.FirstOrDefault(b => b.Equals(libraryBook));
 
                     if (item != null)
                     {
@@ -694,7 +711,7 @@ namespace MeltaDex.ViewModels
             {
                 SelectedLibraryBookViewModel = message.ViewModel;
                 // The opened book is remembered so that BookClosed can stamp its LastRead.
-                await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new BookMessage(Message.ShowBook, SelectedLibraryBookViewModel.Files), cancellationToken);
+                await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new BookMessage(Message.OpenBook, SelectedLibraryBookViewModel.Files), cancellationToken);
             }
         }
 

@@ -1,5 +1,4 @@
 using SoltaRia.BookService.Core;
-using SoltaRia.BookService.Opds;
 using SoltaRia.BookService.View.Helpers;
 using MeltaDex.Strings;
 using LogicNP.CryptoLicensing;

@@ -12,6 +12,7 @@ using Caliburn.Micro;
 using System.Diagnostics;
 using MeltaDex.Views;
 using SoltaRia.Common;
+using SoltaRia.Common.Base;
 using MahApps.Metro.Controls;
 using SoltaRia.Wpf.Controls;
 using ControlzEx.Theming;
@@ -23,7 +24,6 @@ using Path = System.IO.Path;
 using System.Windows;
 using SoltaRia.BookService.View.Helpers;
 using SoltaRia.BookService.View.ViewModels;
-using SoltaRia.BookService.View.IViews;
 using MeltaDex.Models;
 using SoltaRia.BookService.Core.Messages;
 using MeltaDex.Helper;
@@ -53,6 +53,23 @@ namespace MeltaDex.ViewModels
             { "lightblue","Blue" }, {"lightgreen", "Green" }, {"lime","Lime" }, {  "orange","Orange" }, { "pink","Pink" }, { "purple","Purple" },    { "red","Red" }, { "teal","Teal" },{"yellow", "Yellow" },
         };
 
+        public OptionsViewModel()
+        {
+            Swatches = new SwatchesProvider().Swatches;
+            BookViews = new[] { "Cover", "Spine" };
+            AudioViews = new[] { "Audio", "Vinyl" };
+            Languages = new[] { new Language("English", "FlagEnglish") };
+            // The ebook formats that BookHelper opens (BookFactory.AddEbookFilter).
+            Extensions = new ContinuousCollection<Extension>(new[] { ".epub", ".fb2", ".pdf", ".txt", ".cbz", ".zip" }.Select(ext => new Extension(ext)));
+
+            ToggleBaseCommand = new DelegateCommand<object>(_ =>
+            {
+                Properties.Settings.Default.IsLightPalette = !Properties.Settings.Default.IsLightPalette;
+                ApplyBase(Properties.Settings.Default.IsLightPalette);
+                ApplyPrimary(Swatches.FirstOrDefault(s => s.Name == Properties.Settings.Default.PaletteName));
+            });
+            Navigate = new DelegateCommand<object>(address => Process.Start(address.ToString()));
+        }
 
         public ICommand ToggleBaseCommand { get; }
 

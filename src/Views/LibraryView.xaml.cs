@@ -1,5 +1,4 @@
 using ControlzEx;
-using MahApps.Metro.Controls;
 using System;
 using System.Windows;
 using System.Windows.Controls;
@@ -53,7 +52,7 @@ namespace MeltaDex.Views
 
                     await IoC.Get<Caliburn.Micro.IEventAggregator>().PublishOnUIThreadAsync
                         (new LibraryBookViewModelMessage(
-                            SoltaRia.BookService.Core.Messages.Message.LoadBookmarksThreadComplete,
+                            SoltaRia.BookService.Core.Messages.Message.OpenBook,
                             viewModel1
                         ));
                 };
@@ -193,7 +192,7 @@ namespace MeltaDex.Views
             s.BeginAnimation(ScaleTransform.ScaleYProperty, scaleAnimation);
 
 
-            // Starts the exit storyboard. When it completes, the bookmarks message is published
+            // Starts the exit storyboard. When it completes, the open-book message is published
             // for this book.
             Hide();
         }

@@ -1,0 +1,9 @@
+namespace MeltaDex.IViews
+{
+    public interface ILibraryBookView
+    {
+        void Show();
+
+        void Hide();
+    }
+}

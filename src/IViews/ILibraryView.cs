@@ -1,0 +1,11 @@
+using MeltaDex.ViewModels;
+
+namespace MeltaDex.IViews
+{
+    public interface ILibraryView
+    {
+        void Show();
+
+        void OpenBook(LibraryBookViewModel viewModel);
+    }
+}

@@ -1,0 +1,104 @@
+// Stand-in for ControlzEx's ThemeManager and Theme: a small working replacement written from its callers here (keeps and applies base colour and colour scheme per target).
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Windows;
+using System.Windows.Media;
+
+namespace ControlzEx.Theming
+{
+    /// <summary>
+    /// A base colour ("Light" or "Dark") with a colour scheme ("Blue", "Amber"...); either is null
+    /// until it is set.
+    /// </summary>
+    public class Theme
+    {
+        public Theme(string baseColorScheme, string colorScheme)
+        {
+            BaseColorScheme = baseColorScheme;
+            ColorScheme = colorScheme;
+        }
+
+        public string BaseColorScheme { get; }
+
+        public string ColorScheme { get; }
+    }
+
+    public class ThemeManager
+    {
+        public static ThemeManager Current { get; } = new ThemeManager();
+
+        /// <summary>
+        /// The accent colour of each scheme name the program uses.
+        /// </summary>
+        private static readonly Dictionary<string, string> SchemeColors = new Dictionary<string, string>
+        {
+            { "Amber", "#FFC107" }, { "Blue", "#2196F3" }, { "Brown", "#795548" }, { "Cyan", "#00BCD4" },
+            { "Green", "#4CAF50" }, { "Indigo", "#3F51B5" }, { "Lime", "#CDDC39" }, { "Orange", "#FF9800" },
+            { "Pink", "#E91E63" }, { "Purple", "#9C27B0" }, { "Red", "#F44336" }, { "Steel", "#607D8B" },
+            { "Teal", "#009688" }, { "Yellow", "#FFEB3B" },
+        };
+
+        /// <summary>
+        /// What was set on each application or element.
+        /// </summary>
+        private readonly ConditionalWeakTable<object, Theme> themes = new ConditionalWeakTable<object, Theme>();
+
+        public Theme ChangeThemeBaseColor(Application application, string baseColor)
+        {
+            return Change(application, application.Resources, baseColor, null);
+        }
+
+        public Theme ChangeThemeBaseColor(FrameworkElement element, string baseColor)
+        {
+            return Change(element, element.Resources, baseColor, null);
+        }
+
+        public Theme ChangeThemeColorScheme(Application application, string colorScheme)
+        {
+            return Change(application, application.Resources, null, colorScheme);
+        }
+
+        public Theme ChangeThemeColorScheme(FrameworkElement element, string colorScheme)
+        {
+            return Change(element, element.Resources, null, colorScheme);
+        }
+
+        /// <summary>
+        /// What was set on the application, or null while nothing was.
+        /// </summary>
+        public Theme DetectTheme(Application application)
+        {
+            return themes.TryGetValue(application, out Theme theme) ? theme : null;
+        }
+
+        /// <summary>
+        /// Keeps the new base or scheme with the other part as it was, and writes the theme's
+        /// colours and brushes into the target's resources.
+        /// </summary>
+        private Theme Change(object target, ResourceDictionary resources, string baseColor, string colorScheme)
+        {
+            themes.TryGetValue(target, out Theme old);
+            var theme = new Theme(baseColor ?? old?.BaseColorScheme, colorScheme ?? old?.ColorScheme);
+            themes.Remove(target);
+            themes.Add(target, theme);
+
+            if (baseColor != null)
+            {
+                bool dark = baseColor == "Dark";
+                SetColor(resources, "ThemeBackground", dark ? Color.FromRgb(0x25, 0x25, 0x25) : Colors.White);
+                SetColor(resources, "ThemeForeground", dark ? Colors.White : Colors.Black);
+            }
+            if (colorScheme != null && SchemeColors.TryGetValue(colorScheme, out string accent))
+            {
+                resources["MahApps.Colors.Accent"] = (Color)ColorConverter.ConvertFromString(accent);
+            }
+            return theme;
+        }
+
+        private static void SetColor(ResourceDictionary resources, string name, Color color)
+        {
+            resources["MahApps.Colors." + name] = color;
+            resources["MahApps.Brushes." + name] = new SolidColorBrush(color);
+        }
+    }
+}

@@ -1,0 +1,42 @@
+// Stand-in for the book-service library's message enum: written from its callers here.
+namespace SoltaRia.BookService.Core.Messages
+{
+    public enum Message
+    {
+        AddBook,
+        AddFilesToLibrary,
+        BookClosed,
+        BookViewChanged,
+        ClearAll,
+        ClearBooks,
+        CloseReader,
+        EbookWasAdded,
+        EnvironmentNewCommandLineArgs,
+        ErrorBook,
+        ErrorPassword,
+        ErrorWrongPassword,
+        ErrorZip,
+        Exit,
+        GoToHighlight,
+        HideLoadingScreen,
+        Home,
+        LibraryInfoEmpty,
+        LightBooks,
+        LoadBookmarksThreadComplete,
+        OpenBook,
+        OpenFileDialog,
+        PasswordChanged,
+        RefreshBooks,
+        ReloadBookTitle,
+        ReloadBooks,
+        ReloadLibrary,
+        Remove,
+        RemoveHighlight,
+        SaveBooks,
+        ShowBook,
+        ShowBookImmediately,
+        ShowLoadingScreenAndWait,
+        TitleChanged,
+        WaitMessage
+    }
+}

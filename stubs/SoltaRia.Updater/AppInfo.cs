@@ -1,0 +1,36 @@
+// Stand-in for SoltaRia.Updater's AppInfo: a small working replacement written from its callers here.
+namespace SoltaRia.Updater.Structs
+{
+    public class AppInfo
+    {
+        public AppInfo(string appCastUrl, int id)
+        {
+            AppCastUrl = appCastUrl;
+            Id = id;
+        }
+
+        /// <summary>
+        /// The address of the update feed, a JSON document with a "version" field.
+        /// </summary>
+        public string AppCastUrl { get; }
+
+        public int Id { get; }
+
+        /// <summary>
+        /// Where a newer version is got; named to the user when one is out.
+        /// </summary>
+        public string GetUpdateUrl { get; set; }
+
+        public bool DisableMagpieBranding { get; set; }
+
+        public string AppIconNamespace { get; private set; }
+
+        public string AppIconPath { get; private set; }
+
+        public void SetAppIcon(string imageNamespace, string imagePath)
+        {
+            AppIconNamespace = imageNamespace;
+            AppIconPath = imagePath;
+        }
+    }
+}
