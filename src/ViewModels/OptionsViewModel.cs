@@ -59,8 +59,8 @@ namespace MeltaDex.ViewModels
             BookViews = new[] { "Cover", "Spine" };
             AudioViews = new[] { "Audio", "Vinyl" };
             Languages = new[] { new Language("English", "FlagEnglish") };
-            // The ebook formats that BookHelper opens (BookFactory.AddEbookFilter).
-            Extensions = new ContinuousCollection<Extension>(new[] { ".epub", ".fb2", ".pdf", ".txt", ".cbz", ".zip" }.Select(ext => new Extension(ext)));
+            // The formats that BookHelper opens, with the dot that the registry keys need.
+            Extensions = new ContinuousCollection<Extension>(BookFactory.EbookExtensions.Concat(BookFactory.AudioExtensions).Select(ext => new Extension("." + ext)));
 
             ToggleBaseCommand = new DelegateCommand<object>(_ =>
             {

@@ -8,12 +8,12 @@ namespace SoltaRia.BookService.Core
         /// <summary>
         /// The ebook formats that BookHelper reads, without the dot.
         /// </summary>
-        internal static readonly string[] EbookExtensions = { "epub", "fb2", "pdf", "txt", "cbz", "zip" };
+        public static readonly string[] EbookExtensions = { "epub", "fb2", "pdf", "txt", "cbz", "zip" };
 
         /// <summary>
         /// The audio formats that make an audiobook, without the dot.
         /// </summary>
-        internal static readonly string[] AudioExtensions = { "mp3", "m4a", "m4b", "aac", "ogg", "wav", "wma", "flac" };
+        public static readonly string[] AudioExtensions = { "mp3", "m4a", "m4b", "aac", "ogg", "wav", "wma", "flac" };
 
         /// <summary>
         /// The open dialog's filter: every format the loader opens, then ebooks and audio apart.
