@@ -50,6 +50,14 @@ namespace MeltaDex.Tests
             Assert.Equal(new[] { "EPUB", "FB2", "TXT" }, stack.DisplayResults.Select(f => f.DisplayText));
             stack.PushOrPopToFilter(stack.DisplayResults[1]);
             Assert.Equal(new[] { first, second }, stack.PeekFilter().Results.Select(b => b.Book.FilePath));
+
+            // A closed book's LastRead stamp lists it under Recently Read.
+            books[2].LastRead = new System.DateTime(2026, 3, 4, 5, 6, 7);
+            stack.PushOrPopToFilter(myLibrary);
+            stack.PushOrPopToFilter(stack.DisplayResults.OfType<RecentFilter>().Single());
+            Assert.Equal(new[] { books[2].LastRead.Value.ToShortDateString() }, stack.DisplayResults.Select(f => f.DisplayText));
+            stack.PushOrPopToFilter(stack.DisplayResults[0]);
+            Assert.Equal(new[] { epub }, stack.PeekFilter().Results.Select(b => b.Book.FilePath));
         }
 
         private static string WriteFb2(string folder, string name, string title)

@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Xml.Serialization;
 
 namespace SoltaRia.BookService.Core.Models
@@ -22,11 +23,13 @@ namespace SoltaRia.BookService.Core.Models
         public DateTime? SavedTime { get; set; }
 
         /// <summary>
-        /// Removes that very highlight object from either list.
+        /// Removes the highlight with the same text and chapter from either list, since the data
+        /// may have been reloaded after the highlight was read.
         /// </summary>
         public bool RemoveHighlight(IHighlight highlight)
         {
-            return highlight is Highlight item && (Highlights.Remove(item) || ImageHighlights.Remove(item));
+            Highlight item = Highlights.Concat(ImageHighlights).FirstOrDefault(h => h.Text == highlight?.Text && h.ChapterTitle == highlight?.ChapterTitle);
+            return item != null && (Highlights.Remove(item) || ImageHighlights.Remove(item));
         }
 
         /// <summary>
