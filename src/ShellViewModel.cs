@@ -167,7 +167,9 @@ namespace MeltaDex
 
         protected override Task ChangeActiveItemAsync(IScreen newItem, bool closePrevious, CancellationToken cancellationToken)
         {
-            return base.ChangeActiveItemAsync(newItem, closePrevious, cancellationToken);
+            // The library is only deactivated, so its view, its books and their LastRead stamps
+            // stay for the return.
+            return base.ChangeActiveItemAsync(newItem, closePrevious && !(ActiveItem is LibraryViewModel), cancellationToken);
         }
 
         public override Task DeactivateItemAsync(IScreen item, bool close, CancellationToken cancellationToken = default)

@@ -1,6 +1,10 @@
-// Stand-in for SoltaRia.Common's ContinuousCollection: an observable collection with AddRange.
+// Stand-in for SoltaRia.Common's ContinuousCollection: an observable collection with AddRange whose
+// changes, made on any thread, are announced on the UI thread.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
+using System.Collections.Specialized;
+using System.ComponentModel;
+using Caliburn.Micro;
 
 namespace SoltaRia.Common
 {
@@ -20,6 +24,16 @@ namespace SoltaRia.Common
             {
                 Add(item);
             }
+        }
+
+        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        {
+            Execute.OnUIThread(() => base.OnCollectionChanged(e));
+        }
+
+        protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+        {
+            Execute.OnUIThread(() => base.OnPropertyChanged(e));
         }
     }
 }

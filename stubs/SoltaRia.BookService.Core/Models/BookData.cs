@@ -2,7 +2,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Linq;
 using System.Xml.Serialization;
 
 namespace SoltaRia.BookService.Core.Models
@@ -23,13 +22,11 @@ namespace SoltaRia.BookService.Core.Models
         public DateTime? SavedTime { get; set; }
 
         /// <summary>
-        /// Removes the highlight with the same text and chapter from either list, since the data
-        /// may have been reloaded after the highlight was read.
+        /// Removes that very highlight object from either list.
         /// </summary>
         public bool RemoveHighlight(IHighlight highlight)
         {
-            Highlight item = Highlights.Concat(ImageHighlights).FirstOrDefault(h => h.Text == highlight?.Text && h.ChapterTitle == highlight?.ChapterTitle);
-            return item != null && (Highlights.Remove(item) || ImageHighlights.Remove(item));
+            return highlight is Highlight item && (Highlights.Remove(item) || ImageHighlights.Remove(item));
         }
 
         /// <summary>
