@@ -51,6 +51,7 @@ namespace MeltaDex
 
                     using (var writer = new StreamWriter(client))
                     {
+                        writer.WriteLine(Environment.CurrentDirectory);
                         writer.Write(Environment.CommandLine);
                     }
                 }
@@ -75,10 +76,16 @@ namespace MeltaDex
 
                     using (var reader = new StreamReader(server))
                     {
-                        string commandLine = reader.ReadToEnd();
+                        // The second launch's paths are taken from its own working folder.
+                        string directory = reader.ReadLine();
+                        string[] args = NativeMethods.CommandLineToArgvW(reader.ReadToEnd());
+                        for (int i = 1; i < args.Length; i++)
+                        {
+                            args[i] = Path.Combine(directory, args[i]);
+                        }
 
                         Dispatcher.BeginInvoke(DispatcherPriority.Background, new Action(() =>
-                            ((ShellViewModel)Caliburn.Micro.IoC.Get<IShell>()).OpenFilesFromOtherApp(NativeMethods.CommandLineToArgvW(commandLine))));
+                            ((ShellViewModel)Caliburn.Micro.IoC.Get<IShell>()).OpenFilesFromOtherApp(args)));
                     }
                 }
             }

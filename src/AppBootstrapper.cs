@@ -75,11 +75,13 @@ namespace MeltaDex
 
         /// <summary>
         /// SaveBooks makes the library write library.xml, so the LastRead stamps of this session
-        /// are kept. The handlers run at once on this thread; the settings are written after them.
+        /// are kept. Its handler is queued on the dispatcher, which is run until it is done; the
+        /// settings are written after it.
         /// </summary>
         protected override void OnExit(object sender, EventArgs e)
         {
             container.GetInstance<IEventAggregator>().PublishOnCurrentThreadAsync(SoltaRia.BookService.Core.Messages.Message.SaveBooks);
+            Application.Current.Dispatcher.Invoke(() => { }, System.Windows.Threading.DispatcherPriority.ContextIdle);
 
             Properties.Settings.Default.Save();
         }

@@ -1,9 +1,7 @@
 // Stand-in for SoltaRia.Common's ContinuousCollection: an observable collection with AddRange whose
-// changes, made on any thread, are announced on the UI thread.
+// changes, asked for on any thread, are made on the UI thread.
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Collections.Specialized;
-using System.ComponentModel;
 using Caliburn.Micro;
 
 namespace SoltaRia.Common
@@ -26,14 +24,29 @@ namespace SoltaRia.Common
             }
         }
 
-        protected override void OnCollectionChanged(NotifyCollectionChangedEventArgs e)
+        protected override void InsertItem(int index, T item)
         {
-            Execute.OnUIThread(() => base.OnCollectionChanged(e));
+            Execute.OnUIThread(() => base.InsertItem(index, item));
         }
 
-        protected override void OnPropertyChanged(PropertyChangedEventArgs e)
+        protected override void RemoveItem(int index)
         {
-            Execute.OnUIThread(() => base.OnPropertyChanged(e));
+            Execute.OnUIThread(() => base.RemoveItem(index));
+        }
+
+        protected override void SetItem(int index, T item)
+        {
+            Execute.OnUIThread(() => base.SetItem(index, item));
+        }
+
+        protected override void MoveItem(int oldIndex, int newIndex)
+        {
+            Execute.OnUIThread(() => base.MoveItem(oldIndex, newIndex));
+        }
+
+        protected override void ClearItems()
+        {
+            Execute.OnUIThread(() => base.ClearItems());
         }
     }
 }
