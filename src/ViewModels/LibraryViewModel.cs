@@ -320,6 +320,10 @@ namespace MeltaDex.ViewModels
             ProgramHelper.SaveLibrary();
 
             FilterStackViewModel.UpdateResults();
+
+            // Entries still loading skipped the filter; now that they have their books, the
+            // filter and the search apply to them too.
+            BooksCollectionView.Refresh();
         }
 
         public LibraryBookViewModel SelectedLibraryBookViewModel { get; set; }

@@ -6,20 +6,21 @@ namespace Caliburn.Micro
     public static class ViewModelBinder
     {
         /// <summary>
-        /// Makes the model the view's DataContext and attaches the view to the model, so that
-        /// OnViewAttached runs now and OnViewLoaded when the view is loaded.
+        /// Attaches the view to the model, so that OnViewAttached runs now and OnViewLoaded when
+        /// the view is loaded, then makes the model the view's DataContext; views bound inside this
+        /// one (View.Model on a child) so attach after it.
         /// </summary>
         public static void Bind(object model, DependencyObject view, object context)
         {
-            if (view is FrameworkElement element)
-            {
-                element.DataContext = model;
-            }
-
             // A reused view is already attached to this model.
             if (model is IViewAware viewAware && viewAware.GetView(context) != view)
             {
                 viewAware.AttachView(view, context);
+            }
+
+            if (view is FrameworkElement element)
+            {
+                element.DataContext = model;
             }
         }
     }
