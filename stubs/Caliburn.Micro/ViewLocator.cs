@@ -31,10 +31,7 @@ namespace Caliburn.Micro
                 return new TextBlock { Text = "Cannot find view for " + name + "." };
             }
 
-            UIElement view = (UIElement)Activator.CreateInstance(viewType);
-            // A view whose code-behind has no constructor has not loaded its XAML yet.
-            viewType.GetMethod("InitializeComponent", Type.EmptyTypes)?.Invoke(view, null);
-            return view;
+            return (UIElement)Activator.CreateInstance(viewType);
         }
 
         private static string GetViewName(Type modelType, object context)
