@@ -127,9 +127,10 @@ namespace MeltaDex.Views
             relativeLocation = item.TranslatePoint(new Point(0, 0), this);
 
             var LibraryBook = item.DataContext as LibraryBookViewModel;
-            // Busy items and items without a book do not open.
+            // Busy items and items without a book do not open, and Show has nothing to reverse.
             if (LibraryBook == null || LibraryBook.IsBusy || LibraryBook.Book == null)
             {
+                item = null;
                 return;
             }
 
