@@ -4,6 +4,7 @@ using SoltaRia.BookService.Opds.ViewModels;
 using SoltaRia.BookService.View;
 using SoltaRia.BookService.View.Helpers;
 using SoltaRia.BookService.View.ViewModels;
+using SoltaRia.Common.Base;
 using MeltaDex.Helper;
 using MeltaDex.Strings;
 using MeltaDex.ViewModels;
@@ -55,15 +56,15 @@ namespace MeltaDex
 
             EventAggregator.SubscribeOnUIThread(this);
 
-            OpenBookCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenBook());
-            OpenLibraryCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenLibrary());
-            OpenOpdsCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ActivateOpdsView());
-            OpenAEMCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenElveTo());
-            OpenHighlightsCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ActivateHighlightsView());
-            ReloadLibraryCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ReloadLibrary());
-            ClearAllCommand = new SoltaRia.Common.Base.DelegateCommand<object>(_ => ClearAll());
-            OpenMyLibraryDrawer = new SoltaRia.Common.Base.DelegateCommand<object>(_ => OpenMyLibraryDrawerMethod());
-            Search = new SoltaRia.Common.Base.DelegateCommand<object>(_ => SearchMethod());
+            OpenBookCommand = new DelegateCommand<object>(_ => OpenBook());
+            OpenLibraryCommand = new DelegateCommand<object>(_ => OpenLibrary());
+            OpenOpdsCommand = new DelegateCommand<object>(_ => ActivateOpdsView());
+            OpenAEMCommand = new DelegateCommand<object>(_ => OpenElveTo());
+            OpenHighlightsCommand = new DelegateCommand<object>(_ => ActivateHighlightsView());
+            ReloadLibraryCommand = new DelegateCommand<object>(_ => ReloadLibrary());
+            ClearAllCommand = new DelegateCommand<object>(_ => ClearAll());
+            OpenMyLibraryDrawer = new DelegateCommand<object>(_ => OpenMyLibraryDrawerMethod());
+            Search = new DelegateCommand<object>(_ => SearchMethod());
 
             // The order is the one SelectMenu relies on: library, catalog, highlights.
             MenuItems = new List<LibraryMenuItem>

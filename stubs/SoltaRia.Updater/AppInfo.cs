@@ -6,15 +6,12 @@ namespace SoltaRia.Updater.Structs
         public AppInfo(string appCastUrl, int id)
         {
             AppCastUrl = appCastUrl;
-            Id = id;
         }
 
         /// <summary>
         /// The address of the update feed, a JSON document with a "version" field.
         /// </summary>
         public string AppCastUrl { get; }
-
-        public int Id { get; }
 
         /// <summary>
         /// Where a newer version is got; named to the user when one is out.
@@ -23,14 +20,11 @@ namespace SoltaRia.Updater.Structs
 
         public bool DisableMagpieBranding { get; set; }
 
-        public string AppIconNamespace { get; private set; }
-
-        public string AppIconPath { get; private set; }
-
+        /// <summary>
+        /// The stand-in's update messages are plain dialogs, which show no icon.
+        /// </summary>
         public void SetAppIcon(string imageNamespace, string imagePath)
         {
-            AppIconNamespace = imageNamespace;
-            AppIconPath = imagePath;
         }
     }
 }
