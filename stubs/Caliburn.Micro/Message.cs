@@ -1,13 +1,11 @@
 // Stand-in for Caliburn.Micro's WPF Message.Attach actions: a small working replacement written from its callers here.
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Text.RegularExpressions;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Controls;
 using System.Windows.Markup;
 using System.Windows.Media;
 using System.Windows.Media.Media3D;
@@ -20,9 +18,7 @@ namespace Caliburn.Micro.Xaml
 {
     /// <summary>
     /// cal:Message.Attach="[Event Click] = [Action Method($dataContext)]; ..." calls Method on the
-    /// first DataContext up the tree that has it. The short form "Method(...)" listens to Click
-    /// where the element has one, otherwise to MouseLeftButtonUp. Parameters: $dataContext,
-    /// $eventArgs, $source, $view or a literal ('quotes' optional).
+    /// first DataContext up the tree that has it. Parameters: $dataContext or $eventArgs.
     /// </summary>
     public static class Message
     {
@@ -41,10 +37,8 @@ namespace Caliburn.Micro.Xaml
             foreach (string part in ((string)e.NewValue ?? "").Split(';').Select(p => p.Trim()).Where(p => p.Length > 0))
             {
                 Match longForm = LongForm.Match(part);
-                string eventName = longForm.Success ? longForm.Groups[1].Value
-                    : d.GetType().GetEvent("Click") != null ? "Click" : "MouseLeftButtonUp";
-                Match action = ActionForm.Match(longForm.Success ? longForm.Groups[2].Value.Trim() : part);
-                if (!action.Success)
+                Match action = ActionForm.Match(longForm.Groups[2].Value.Trim());
+                if (!longForm.Success || !action.Success)
                 {
                     throw new FormatException("Cannot read the action '" + part + "'.");
                 }
@@ -53,6 +47,7 @@ namespace Caliburn.Micro.Xaml
                     ? action.Groups[2].Value.Split(',').Select(p => p.Trim()).ToArray()
                     : new string[0];
 
+                string eventName = longForm.Groups[1].Value;
                 EventInfo eventInfo = d.GetType().GetEvent(eventName)
                     ?? throw new ArgumentException(d.GetType().Name + " has no event " + eventName + ".");
                 var handler = new ActionHandler { Source = d, Method = action.Groups[1].Value, Parameters = parameters };
@@ -71,40 +66,18 @@ namespace Caliburn.Micro.Xaml
                 // The target is the first DataContext up the tree with a public method of this name and arity.
                 object target = null;
                 MethodInfo method = null;
-                DependencyObject view = null;
-                for (DependencyObject element = Source; element != null; element = GetParent(element))
+                for (DependencyObject element = Source; element != null && method == null; element = GetParent(element))
                 {
-                    object dataContext = element.GetValue(FrameworkElement.DataContextProperty);
-                    if (target != null)
-                    {
-                        if (dataContext != target)
-                        {
-                            break;
-                        }
-                        view = element;
-                    }
-                    else if (dataContext != null)
-                    {
-                        method = dataContext.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
-                            .FirstOrDefault(m => m.Name == Method && m.GetParameters().Length == Parameters.Length);
-                        if (method != null)
-                        {
-                            target = dataContext;
-                            view = element;
-                        }
-                    }
+                    target = element.GetValue(FrameworkElement.DataContextProperty);
+                    method = target?.GetType().GetMethods(BindingFlags.Public | BindingFlags.Instance)
+                        .FirstOrDefault(m => m.Name == Method && m.GetParameters().Length == Parameters.Length);
                 }
                 if (method == null)
                 {
                     throw new InvalidOperationException("No target found for method " + Method + ".");
                 }
 
-                ParameterInfo[] parameterInfos = method.GetParameters();
-                object[] values = new object[Parameters.Length];
-                for (int i = 0; i < values.Length; i++)
-                {
-                    values[i] = Convert(GetValue(Parameters[i], e, view), parameterInfos[i].ParameterType);
-                }
+                object[] values = Parameters.Select(p => GetValue(p, e)).ToArray();
 
                 object result;
                 try
@@ -123,37 +96,18 @@ namespace Caliburn.Micro.Xaml
                 }
             }
 
-            private object GetValue(string parameter, EventArgs e, DependencyObject view)
+            private object GetValue(string parameter, EventArgs e)
             {
                 switch (parameter.ToLowerInvariant())
                 {
                     case "$datacontext": return Source.GetValue(FrameworkElement.DataContextProperty);
                     case "$eventargs": return e;
-                    case "$source": return Source;
-                    case "$view": return view;
-                    default: return parameter.Trim('\'');
+                    default: throw new FormatException("Unknown parameter " + parameter + ".");
                 }
-            }
-
-            private static object Convert(object value, Type type)
-            {
-                if (value == null || type.IsInstanceOfType(value))
-                {
-                    return value;
-                }
-                if (type.IsEnum)
-                {
-                    return Enum.Parse(type, value.ToString());
-                }
-                return System.Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
             }
 
             private static DependencyObject GetParent(DependencyObject element)
             {
-                if (element is ContextMenu contextMenu)
-                {
-                    return contextMenu.PlacementTarget;
-                }
                 return (element is Visual || element is Visual3D ? VisualTreeHelper.GetParent(element) : null)
                     ?? LogicalTreeHelper.GetParent(element);
             }

@@ -16,8 +16,9 @@ namespace SoltaRia.BookService.Core
         public ChildWindow View { get; private set; }
 
         /// <summary>
-        /// Shows the view, bound to this screen, modally over the main window; the task completes
-        /// when the view closes.
+        /// Shows the view, bound to this screen, modally over the main window. The window opens
+        /// through the dispatcher, so the task comes back at once (the caller, such as a Loaded
+        /// handler, goes on) and completes when the view closes.
         /// </summary>
         public Task Show(ChildWindow view)
         {
@@ -26,13 +27,16 @@ namespace SoltaRia.BookService.Core
             var closed = new TaskCompletionSource<bool>();
             view.Closed += (s, e) => closed.TrySetResult(DialogResult);
 
-            Window owner = Application.Current.MainWindow;
-            if (owner != null && owner != view && owner.IsLoaded)
+            Application.Current.Dispatcher.InvokeAsync(() =>
             {
-                view.Owner = owner;
-                view.WindowStartupLocation = WindowStartupLocation.CenterOwner;
-            }
-            view.ShowDialog();
+                Window owner = Application.Current.MainWindow;
+                if (owner != null && owner != view && owner.IsLoaded)
+                {
+                    view.Owner = owner;
+                    view.WindowStartupLocation = WindowStartupLocation.CenterOwner;
+                }
+                view.ShowDialog();
+            });
             return closed.Task;
         }
 

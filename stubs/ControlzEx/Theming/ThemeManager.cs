@@ -1,5 +1,4 @@
 // Stand-in for ControlzEx's ThemeManager and Theme: a small working replacement written from its callers here (keeps and applies base colour and colour scheme per target).
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;
@@ -26,17 +25,6 @@ namespace ControlzEx.Theming
     public class ThemeManager
     {
         public static ThemeManager Current { get; } = new ThemeManager();
-
-        /// <summary>
-        /// The accent colour of each scheme name the program uses.
-        /// </summary>
-        private static readonly Dictionary<string, string> SchemeColors = new Dictionary<string, string>
-        {
-            { "Amber", "#FFC107" }, { "Blue", "#2196F3" }, { "Brown", "#795548" }, { "Cyan", "#00BCD4" },
-            { "Green", "#4CAF50" }, { "Indigo", "#3F51B5" }, { "Lime", "#CDDC39" }, { "Orange", "#FF9800" },
-            { "Pink", "#E91E63" }, { "Purple", "#9C27B0" }, { "Red", "#F44336" }, { "Steel", "#607D8B" },
-            { "Teal", "#009688" }, { "Yellow", "#FFEB3B" },
-        };
 
         /// <summary>
         /// What was set on each application or element.
@@ -72,8 +60,8 @@ namespace ControlzEx.Theming
         }
 
         /// <summary>
-        /// Keeps the new base or scheme with the other part as it was, and writes the theme's
-        /// colours and brushes into the target's resources.
+        /// Keeps the new base or scheme with the other part as it was, and writes the base's
+        /// brushes into the target's resources.
         /// </summary>
         private Theme Change(object target, ResourceDictionary resources, string baseColor, string colorScheme)
         {
@@ -85,20 +73,10 @@ namespace ControlzEx.Theming
             if (baseColor != null)
             {
                 bool dark = baseColor == "Dark";
-                SetColor(resources, "ThemeBackground", dark ? Color.FromRgb(0x25, 0x25, 0x25) : Colors.White);
-                SetColor(resources, "ThemeForeground", dark ? Colors.White : Colors.Black);
-            }
-            if (colorScheme != null && SchemeColors.TryGetValue(colorScheme, out string accent))
-            {
-                resources["MahApps.Colors.Accent"] = (Color)ColorConverter.ConvertFromString(accent);
+                resources["MahApps.Brushes.ThemeBackground"] = new SolidColorBrush(dark ? Color.FromRgb(0x25, 0x25, 0x25) : Colors.White);
+                resources["MahApps.Brushes.ThemeForeground"] = new SolidColorBrush(dark ? Colors.White : Colors.Black);
             }
             return theme;
-        }
-
-        private static void SetColor(ResourceDictionary resources, string name, Color color)
-        {
-            resources["MahApps.Colors." + name] = color;
-            resources["MahApps.Brushes." + name] = new SolidColorBrush(color);
         }
     }
 }
