@@ -15,14 +15,16 @@ namespace SoltaRia.BookService.View
     public class BookViewModelFactory
     {
         /// <summary>
-        /// Gives the message's book, or its first file, as a book screen. A book that can't be
-        /// loaded publishes ErrorBook, so the shell goes back, and gives null.
+        /// Gives the message's book, or its first file loaded with the message's password, as a book
+        /// screen. A book that wants a password publishes ErrorPassword for the same files, so the
+        /// shell asks for it, and gives null; one that can't be loaded publishes ErrorBook, so the
+        /// shell goes back, and gives null.
         /// </summary>
         public async Task<IScreen> CreateBookViewModel(BookMessage message)
         {
             try
             {
-                IBaseBook book = message.Book ?? await BookHelper.LoadBookFileAsync(message.FilePaths.First(), "");
+                IBaseBook book = message.Book ?? await BookHelper.LoadBookFileAsync(message.FilePaths.First(), message.Password ?? "");
 
                 string extension = Path.GetExtension(book.FilePath).ToLowerInvariant();
 
@@ -32,6 +34,11 @@ namespace SoltaRia.BookService.View
                 }
 
                 return new WebBookViewModel(book);
+            }
+            catch (Exception ex) when (ex.Message.Contains("Password required or incorrect password"))
+            {
+                await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new BookMessage(Message.ErrorPassword, message.FilePaths));
+                return null;
             }
             catch (Exception ex)
             {

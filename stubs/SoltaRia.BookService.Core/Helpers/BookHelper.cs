@@ -4,12 +4,13 @@ using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Text;
 using System.Threading.Tasks;
 using System.Xml;
 using System.Xml.Linq;
 using SoltaRia.BookService.Core.Interfaces;
 using SoltaRia.BookService.Core.Models;
+using UglyToad.PdfPig;
+using UglyToad.PdfPig.Exceptions;
 
 namespace SoltaRia.BookService.Core.Helpers
 {
@@ -18,17 +19,17 @@ namespace SoltaRia.BookService.Core.Helpers
         private static readonly XNamespace Dc = "http://purl.org/dc/elements/1.1/";
 
         /// <summary>
-        /// Loads the book at path: EPUB and FB2 give their own title, authors and genres, the other
-        /// formats the file name; an audio file gives an audiobook. A missing file, an unknown
-        /// format or a file that is not what its extension says throws. Password-protected files
-        /// are not read, so the password is not used.
+        /// Loads the book at path: EPUB, FB2 and PDF give their own title and authors (EPUB and FB2
+        /// their genres too), the other formats the file name; an audio file gives an audiobook. A
+        /// missing file, an unknown format or a file that is not what its extension says throws. A
+        /// PDF is opened with the password; a protected one without it throws.
         /// </summary>
         public static Task<IBaseBook> LoadBookFileAsync(string path, string password)
         {
-            return Task.Run(() => LoadBookFile(path));
+            return Task.Run(() => LoadBookFile(path, password));
         }
 
-        private static IBaseBook LoadBookFile(string path)
+        private static IBaseBook LoadBookFile(string path, string password)
         {
             if (!File.Exists(path))
             {
@@ -55,7 +56,7 @@ namespace SoltaRia.BookService.Core.Helpers
                         ReadFb2(path, book);
                         break;
                     case "pdf":
-                        ReadPdfHeader(path);
+                        ReadPdf(path, password, book);
                         break;
                     case "cbz":
                     case "zip":
@@ -211,16 +212,23 @@ namespace SoltaRia.BookService.Core.Helpers
             return element.Elements().Where(e => e.Name.LocalName == localName);
         }
 
-        private static void ReadPdfHeader(string path)
+        /// <summary>
+        /// PDF, read through PdfPig with the password: the document information's title and
+        /// author. A protected PDF opened without its password, or with a wrong one, throws the
+        /// text that the callers look for to ask for it.
+        /// </summary>
+        private static void ReadPdf(string path, string password, BaseBook book)
         {
-            var header = new byte[5];
-            using (FileStream stream = File.OpenRead(path))
+            try
             {
-                int read = stream.Read(header, 0, header.Length);
-                if (read < header.Length || Encoding.ASCII.GetString(header) != "%PDF-")
+                using (PdfDocument document = PdfDocument.Open(path, new ParsingOptions { Password = password }))
                 {
-                    throw new InvalidDataException("Not a PDF file: " + Path.GetFileName(path));
+                    SetMetadata(book, document.Information.Title, new List<string> { document.Information.Author }, new string[0]);
                 }
+            }
+            catch (PdfDocumentEncryptedException ex)
+            {
+                throw new UnauthorizedAccessException("Password required or incorrect password: " + Path.GetFileName(path), ex);
             }
         }
     }

@@ -24,5 +24,10 @@ namespace SoltaRia.BookService.Core.Messages
         public List<string> FilePaths { get; }
 
         public IBaseBook Book { get; }
+
+        /// <summary>
+        /// The password entered for the files, when the book is opened again with it.
+        /// </summary>
+        public string Password { get; set; }
     }
 }

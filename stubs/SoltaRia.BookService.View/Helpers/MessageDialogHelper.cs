@@ -50,12 +50,16 @@ namespace SoltaRia.BookService.View.Helpers
         }
 
         /// <summary>
-        /// Asks for the book's password. The message carries no password, so the answer is not
-        /// passed on.
+        /// Asks for the password of the message's files and, unless the prompt is cancelled, opens
+        /// them again with it.
         /// </summary>
-        public static Task EnterPasswordDialogAsync(BookMessage message)
+        public static async Task EnterPasswordDialogAsync(BookMessage message)
         {
-            return EnterPasswordDialogAsync();
+            LoginDialogData loginData = await EnterPasswordDialogAsync();
+            if (loginData != null)
+            {
+                await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new BookMessage(Message.OpenBook, message.FilePaths) { Password = loginData.Password });
+            }
         }
     }
 }
