@@ -35,7 +35,7 @@ namespace SoltaRia.BookService.View
 
                 return new WebBookViewModel(book);
             }
-            catch (Exception ex) when (ex.Message.Contains("Password required or incorrect password"))
+            catch (Exception ex) when (ex.Message.Contains(BookHelper.PasswordRequiredMessage))
             {
                 await IoC.Get<IEventAggregator>().PublishOnUIThreadAsync(new BookMessage(Message.ErrorPassword, message.FilePaths));
                 return null;

@@ -1,4 +1,4 @@
-// Stand-in for ControlzEx's ThemeManager and Theme: a small working replacement written from its callers here (keeps and applies base colour and colour scheme per target).
+// Stand-in for ControlzEx's ThemeManager and Theme: a small working replacement written from its callers here (keeps base colour and colour scheme per target, and applies the base's brushes).
 using System.Runtime.CompilerServices;
 using System.Windows;
 using System.Windows.Media;

@@ -19,6 +19,12 @@ namespace SoltaRia.BookService.Core.Helpers
         private static readonly XNamespace Dc = "http://purl.org/dc/elements/1.1/";
 
         /// <summary>
+        /// The text of the error that a protected PDF throws without its password; callers look
+        /// for it to ask for the password.
+        /// </summary>
+        public const string PasswordRequiredMessage = "Password required or incorrect password";
+
+        /// <summary>
         /// Loads the book at path: EPUB, FB2 and PDF give their own title and authors (EPUB and FB2
         /// their genres too), the other formats the file name; an audio file gives an audiobook. A
         /// missing file, an unknown format or a file that is not what its extension says throws. A
@@ -228,7 +234,7 @@ namespace SoltaRia.BookService.Core.Helpers
             }
             catch (PdfDocumentEncryptedException ex)
             {
-                throw new UnauthorizedAccessException("Password required or incorrect password: " + Path.GetFileName(path), ex);
+                throw new UnauthorizedAccessException(PasswordRequiredMessage + ": " + Path.GetFileName(path), ex);
             }
         }
     }
