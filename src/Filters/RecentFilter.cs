@@ -22,9 +22,10 @@ namespace MeltaDex.Filters
 
         public override void RefreshSubFilters()
         {
-            // One sub-filter per distinct short date string of LastRead, in the current culture.
-            // Unread books are left out, and reads at different times on one day share a group.
-            List<BookFilter> recentBookFilters = Books.Where(b => b.LastRead.HasValue).Select((item) => item.LastRead.Value.ToShortDateString()).Distinct().OrderBy(ext => ext).ToList().ConvertAll<BookFilter>(ext => new SingleRecentFilter(Books, ext));
+            // One sub-filter per distinct short date string of LastRead, in the current culture,
+            // oldest day first. Unread books are left out, and reads at different times on one day
+            // share a group.
+            List<BookFilter> recentBookFilters = Books.Where(b => b.LastRead.HasValue).OrderBy(b => b.LastRead.Value).Select((item) => item.LastRead.Value.ToShortDateString()).Distinct().ToList().ConvertAll<BookFilter>(ext => new SingleRecentFilter(Books, ext));
             subFilters = new List<BookFilter>(recentBookFilters);
         }
     }

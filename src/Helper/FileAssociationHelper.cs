@@ -49,7 +49,7 @@ namespace MeltaDex.Helper
 
             try
             {
-                RegistryKey userAssociation = ClassesRoot.OpenSubKey(fileExtension);
+                using RegistryKey userAssociation = ClassesRoot.OpenSubKey(fileExtension);
 
                 if (userAssociation != null)
                 {
@@ -57,7 +57,7 @@ namespace MeltaDex.Helper
                     isRegistred = userAssociationValue != null && userAssociationValue.ToString() == appID;
                 }
 
-                RegistryKey association = HKLR.OpenSubKey(fileExtension);
+                using RegistryKey association = HKLR.OpenSubKey(fileExtension);
                 if (!isRegistred && association != null)
                 {
                     object value1 = association.GetValue(string.Empty);
@@ -174,7 +174,6 @@ namespace MeltaDex.Helper
                 using (RegistryKey userChoiceKey = explorerExtAssocKey.OpenSubKey("UserChoice"))
                 {
                     classKey.SetValue("", Extension + "_auto_file", RegistryValueKind.String);
-                    userKey.SetValue("", Extension + "_auto_file", RegistryValueKind.String);
                     userKey.CreateSubKey(Extension + "_auto_file");
                     classFileShellOpenCommand.SetValue("", "\"" + OpenWith + "\" \"%1\"");
 

@@ -85,6 +85,7 @@ namespace MeltaDex.ViewModels
 			BookFilter lastInStack = FilterStack.Last<BookFilter>();
 			if (FilterStack.Count > 1) {
 				FilterStack.RemoveAt(FilterStack.Count - 1);
+				PeekFilter().IsLastInStack = true;
 				UpdateResults();
 				UpdateBookFilters();
 			}

@@ -78,14 +78,14 @@ namespace MeltaDex.ViewModels
             {
                 foreach (var book in books)
                 {
-                    book.Book.ReLoadBookData();
+                    book.Book?.ReLoadBookData();
                 }
                 System.Threading.Thread.Sleep(TimeSpan.FromSeconds(0.5));
             });
             // Only books with loaded data and at least one text or image highlight are listed. A
             // new collection is built on each load, so the view source is rebound.
             Books = new ContinuousCollection<HighlightBookViewModel>(books
-                .Where(b => b.Book.BookData != null &&
+                .Where(b => b.Book?.BookData != null &&
                             (b.Book.BookData.Highlights.Any() || b.Book.BookData.ImageHighlights.Any()))
                 .Select(b => new HighlightBookViewModel(b.Book)).ToList());
             CvsBooks.Source = Books;

@@ -27,7 +27,7 @@ namespace MeltaDex.ViewModels
         /// <summary>
         /// Shows "New" whenever LastRead has no value.
         /// </summary>
-        public string DisplayLastAccess => LastRead.HasValue ? Book?.LastAccess.Value.ToShortDateString() + " " + Book?.LastAccess.Value.ToShortTimeString() : "New";
+        public string DisplayLastAccess => LastRead.HasValue ? LastRead.Value.ToShortDateString() + " " + LastRead.Value.ToShortTimeString() : "New";
 
         public DateTime? LastRead { get; set; }
 

@@ -365,7 +365,7 @@ namespace MeltaDex.ViewModels
 
         public void SelectPath()
         {
-            System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog();
+            using System.Windows.Forms.FolderBrowserDialog dlg = new System.Windows.Forms.FolderBrowserDialog();
             dlg.SelectedPath = DownloadPath;
             // DownloadPath changes only when the user confirms with OK.
             if (dlg.ShowDialog() == System.Windows.Forms.DialogResult.OK)

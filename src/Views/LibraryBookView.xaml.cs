@@ -25,7 +25,7 @@ namespace MeltaDex.Views
             {
                 // Shifts the start by a random -60 to +60 ms, in 20 ms steps, so shelf items do
                 // not all move in lockstep.
-                hide.BeginTime += TimeSpan.FromMilliseconds(20 * R.Next(-3, 4));
+                hide.BeginTime = TimeSpan.FromMilliseconds(20 * R.Next(-3, 4));
                 hide.Completed += (o, e) =>
                 {
 
@@ -40,15 +40,19 @@ namespace MeltaDex.Views
 
             if (Resources["ShowStoryboard"] is Storyboard show)
             {
-                show.BeginTime += TimeSpan.FromMilliseconds(20 * R.Next(-3, 4));
-                show.Completed += (o, e) =>
+                show.BeginTime = TimeSpan.FromMilliseconds(20 * R.Next(-3, 4));
+                EventHandler completed = null;
+                completed = (o, e) =>
                 {
-                    // The opacity storyboard runs only after the show storyboard has finished.
+                    // The handler removes itself, so each Show starts the opacity storyboard once,
+                    // and only after the show storyboard has finished.
+                    show.Completed -= completed;
                     if (Resources["OpacityStoryboard"] is Storyboard opacityStoryboard)
                     {
                         opacityStoryboard.Begin();
                     }
                 };
+                show.Completed += completed;
                 show.Begin(this);
             }
         }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -44,6 +45,7 @@ namespace MeltaDex.Tests
 
             stack.PushOrPopToFilter(myLibrary);
             Assert.Equal(new[] { myLibrary }, stack.FilterStack);
+            Assert.True(myLibrary.IsLastInStack);
             Assert.Equal(4, myLibrary.Results.Count);
 
             stack.PushOrPopToFilter(stack.DisplayResults.OfType<FormatsFilter>().Single());
@@ -51,12 +53,14 @@ namespace MeltaDex.Tests
             stack.PushOrPopToFilter(stack.DisplayResults[1]);
             Assert.Equal(new[] { first, second }, stack.PeekFilter().Results.Select(b => b.Book.FilePath));
 
-            // A closed book's LastRead stamp lists it under Recently Read.
+            // A closed book's LastRead stamp lists it under Recently Read, the days in date order.
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
             books[2].LastRead = new System.DateTime(2026, 3, 4, 5, 6, 7);
+            books[0].LastRead = new System.DateTime(2025, 12, 1, 8, 0, 0);
             stack.PushOrPopToFilter(myLibrary);
             stack.PushOrPopToFilter(stack.DisplayResults.OfType<RecentFilter>().Single());
-            Assert.Equal(new[] { books[2].LastRead.Value.ToShortDateString() }, stack.DisplayResults.Select(f => f.DisplayText));
-            stack.PushOrPopToFilter(stack.DisplayResults[0]);
+            Assert.Equal(new[] { "12/01/2025", "03/04/2026" }, stack.DisplayResults.Select(f => f.DisplayText));
+            stack.PushOrPopToFilter(stack.DisplayResults[1]);
             Assert.Equal(new[] { epub }, stack.PeekFilter().Results.Select(b => b.Book.FilePath));
         }
 

@@ -24,6 +24,12 @@ namespace MeltaDex.Tests
 
             Assert.Equal("AudioView", audioTile.ViewContext);
             Assert.Equal("CoverView", bookTile.ViewContext);
+
+            // The tile shows when the program last closed the book, or New before that.
+            Assert.Equal("New", bookTile.DisplayLastAccess);
+            var lastRead = new System.DateTime(2025, 12, 1, 8, 30, 0);
+            bookTile.LastRead = lastRead;
+            Assert.Equal(lastRead.ToShortDateString() + " " + lastRead.ToShortTimeString(), bookTile.DisplayLastAccess);
         }
     }
 }

@@ -58,7 +58,6 @@ namespace MeltaDex.Views.LibraryBook
 			var source = BookImage.Source as BitmapSource;
 			if (source != null) {
 				ImageOffset = (source.Width - 96) / 2;
-				ImageOffset = (source.Height) / 1;
 			}
 
 			TitleSite.SetValue(Canvas.LeftProperty, visual.TextLocation.Left);
