@@ -460,7 +460,7 @@ namespace MeltaDex.ViewModels
         /// </summary>
         private bool InLibrary(IBaseBook book)
         {
-            return Books.Any(b => b.Book?.Identifier.Equals(book.Identifier) ?? false);
+            return InLibrary(book.Identifier);
         }
 
         private bool InLibrary(string identifier)
