@@ -59,7 +59,7 @@ namespace MeltaDex
             OpenBookCommand = new DelegateCommand<object>(_ => OpenBook());
             OpenLibraryCommand = new DelegateCommand<object>(_ => OpenLibrary());
             OpenOpdsCommand = new DelegateCommand<object>(_ => ActivateOpdsView());
-            OpenAEMCommand = new DelegateCommand<object>(_ => OpenElveTo());
+            OpenAEMCommand = new DelegateCommand<object>(_ => OpenTorlafenEbooksManager());
             OpenHighlightsCommand = new DelegateCommand<object>(_ => ActivateHighlightsView());
             ReloadLibraryCommand = new DelegateCommand<object>(_ => ReloadLibrary());
             ClearAllCommand = new DelegateCommand<object>(_ => ClearAll());
@@ -266,8 +266,6 @@ namespace MeltaDex
                 // Handlers run via Task.Factory.StartNew, so off the UI thread. That is why the
                 // OpenBook handler creates the book view through Execute.OnUIThread.
                 await EventAggregator.PublishAsync(new BookMessage(Message.OpenBook, paths), action => Task.Factory.StartNew(action));
-
-                paths = null;
             }
             else
             {
@@ -302,8 +300,6 @@ namespace MeltaDex
                 await LibraryViewModel.CreateAndAddBookAsync(paths);
 
                 await EventAggregator.PublishAsync(new BookMessage(Message.OpenBook, paths), action => Task.Factory.StartNew(action));
-
-                paths = null;
             }
             else
             {
@@ -381,7 +377,7 @@ namespace MeltaDex
             }
         }
 
-        private void OpenElveTo()
+        private void OpenTorlafenEbooksManager()
         {
             ProgramHelper.OpenTorlafenEbooksManager();
         }
