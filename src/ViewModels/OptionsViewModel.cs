@@ -76,7 +76,7 @@ namespace MeltaDex.ViewModels
         protected override void OnViewLoaded(object view)
         {
             // The stored IsLightPalette value is passed as isDark, so true selects the Dark base
-            // here and in ApplayColorScheme.
+            // here and in ApplyColorScheme.
             ApplyBase(Properties.Settings.Default.IsLightPalette);
             ApplyPrimary(Swatches.FirstOrDefault(s => s.Name == Properties.Settings.Default.PaletteName));
 
@@ -101,11 +101,11 @@ namespace MeltaDex.ViewModels
             string themeName = ThemeNameMapping[swatch.Name];
             // Use the primary color as the highlight color.
             ThemeManager.Current.ChangeThemeColorScheme(System.Windows.Application.Current, themeName);
-            ApplayColorScheme(swatch);
+            ApplyColorScheme(swatch);
             ApplyColorsApp();
         }
 
-        private static void ApplayColorScheme(Swatch swatch)
+        private static void ApplyColorScheme(Swatch swatch)
         {
             string themeName = ThemeNameMapping[swatch.Name];
             // The cast throws if IShell is not a ShellViewModel; the null check only covers a
@@ -212,8 +212,8 @@ namespace MeltaDex.ViewModels
             else
             {
                 var res = Application.Current.Resources[colorName];
-                if (res is Color @color1)
-                    return @color1;
+                if (res is Color resourceColor)
+                    return resourceColor;
             }
             // Reached when neither the swatch nor the application resources hold a Color of that
             // name; default(Color) is fully transparent black.
@@ -238,10 +238,7 @@ namespace MeltaDex.ViewModels
             var paletteHelper = new PaletteHelper();
             var theme = paletteHelper.GetTheme();
 
-            if (modificationAction != null)
-            {
-                modificationAction?.Invoke(theme);
-            }
+            modificationAction?.Invoke(theme);
 
             paletteHelper.SetTheme(theme);
         }
