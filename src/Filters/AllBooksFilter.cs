@@ -35,7 +35,7 @@ namespace MeltaDex.Filters
         /// </summary>
         public override void RefreshResults()
         {
-            Results = new List<LibraryBookViewModel>(Books.OrderBy(b => b.DisplayTitle).AsEnumerable());
+            Results = new List<LibraryBookViewModel>(Books.OrderBy(b => b.DisplayTitle));
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace MeltaDex.Filters
         {
             // Copies into a new list, so Results is a snapshot and later changes to Books show
             // only after the next refresh.
-            Results = new List<LibraryBookViewModel>(Books.AsEnumerable());
+            Results = new List<LibraryBookViewModel>(Books);
         }
 
         public override void RefreshSubFilters()

@@ -25,7 +25,7 @@ namespace MeltaDex.Filters
             // One sub-filter per distinct short date string of LastRead, in the current culture,
             // oldest day first. Unread books are left out, and reads at different times on one day
             // share a group.
-            List<BookFilter> recentBookFilters = Books.Where(b => b.LastRead.HasValue).OrderBy(b => b.LastRead.Value).Select((item) => item.LastRead.Value.ToShortDateString()).Distinct().ToList().ConvertAll<BookFilter>(ext => new SingleRecentFilter(Books, ext));
+            List<BookFilter> recentBookFilters = Books.Where(b => b.LastRead.HasValue).OrderBy(b => b.LastRead.Value).Select((item) => item.LastRead.Value.ToShortDateString()).Distinct().ToList().ConvertAll<BookFilter>(day => new SingleRecentFilter(Books, day));
             subFilters = new List<BookFilter>(recentBookFilters);
         }
     }

@@ -95,9 +95,7 @@ namespace MeltaDex.ViewModels
 		public BookFilter PopToFilter(BookFilter filter)
 		{
 			while (FilterStack.Count > 0) {
-				// Casting to object forces a reference comparison, so any overloaded == on filters
-				// is not used.
-				if ((object)FilterStack.Last<BookFilter>() == (object)filter) {
+				if (FilterStack.Last<BookFilter>() == filter) {
 					return filter;
 				} else {
 					PopFilter();
@@ -126,7 +124,7 @@ namespace MeltaDex.ViewModels
 			BookFilter current = PeekFilter();
 			if (current == null) {
 				return;
-			};
+			}
 			current.RefreshResults();
 			if (current.Results == null) {
 				return;

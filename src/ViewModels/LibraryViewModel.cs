@@ -194,7 +194,7 @@ namespace MeltaDex.ViewModels
             // Clearing first makes a reload replace the list rather than append to it.
             Books.Clear();
 
-            Task loadBooksFromLibrary = Task.Run(async () =>
+            await Task.Run(async () =>
             {
                 var library = ProgramHelper.LoadLibrary();
 
@@ -244,7 +244,6 @@ namespace MeltaDex.ViewModels
                 }
             });
 
-            await loadBooksFromLibrary;
             IsBusy = false;
         }
 
@@ -633,8 +632,7 @@ namespace MeltaDex.ViewModels
             }
             else
             {
-                IEnumerable enumerable = TypeUtilities.CreateDynamicallyTypedList(dragInfo.SourceItems);
-                dragInfo.Data = enumerable;
+                dragInfo.Data = TypeUtilities.CreateDynamicallyTypedList(dragInfo.SourceItems);
             }
             // The effects stay empty when no data was set.
             dragInfo.Effects = dragInfo.Data != null ? System.Windows.DragDropEffects.Copy | System.Windows.DragDropEffects.Move : 0;
