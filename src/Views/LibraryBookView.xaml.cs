@@ -10,10 +10,10 @@ namespace MeltaDex.Views
     /// </summary>
     public partial class LibraryBookView : UserControl, IViews.ILibraryBookView
     {
-        Random R;
+        Random random;
         public LibraryBookView()
         {
-            R = new Random();
+            random = new Random();
             InitializeComponent();
         }
         public void Hide()
@@ -25,11 +25,7 @@ namespace MeltaDex.Views
             {
                 // Shifts the start by a random -60 to +60 ms, in 20 ms steps, so shelf items do
                 // not all move in lockstep.
-                hide.BeginTime = TimeSpan.FromMilliseconds(20 * R.Next(-3, 4));
-                hide.Completed += (o, e) =>
-                {
-
-                };
+                hide.BeginTime = TimeSpan.FromMilliseconds(20 * random.Next(-3, 4));
                 hide.Begin(this);
             }
         }
@@ -40,7 +36,7 @@ namespace MeltaDex.Views
 
             if (Resources["ShowStoryboard"] is Storyboard show)
             {
-                show.BeginTime = TimeSpan.FromMilliseconds(20 * R.Next(-3, 4));
+                show.BeginTime = TimeSpan.FromMilliseconds(20 * random.Next(-3, 4));
                 EventHandler completed = null;
                 completed = (o, e) =>
                 {

@@ -41,11 +41,9 @@ namespace MeltaDex.Views
                 // LibraryBookViewModel has been opened.
                 exitAnimation.Completed += async (a, b) =>
                 {
-                    IoC.Get<Caliburn.Micro.IEventAggregator>();
+                    var viewModel = item?.DataContext as LibraryBookViewModel;
 
-                    var viewModel1 = item?.DataContext as LibraryBookViewModel;
-
-                    if (viewModel1 == null)
+                    if (viewModel == null)
                     {
                         return;
                     }
@@ -53,7 +51,7 @@ namespace MeltaDex.Views
                     await IoC.Get<Caliburn.Micro.IEventAggregator>().PublishOnUIThreadAsync
                         (new LibraryBookViewModelMessage(
                             SoltaRia.BookService.Core.Messages.Message.OpenBook,
-                            viewModel1
+                            viewModel
                         ));
                 };
             }
@@ -81,11 +79,10 @@ namespace MeltaDex.Views
             // Reverses OpenBookAnimation: X returns to the stored location, Y returns to 0 and
             // scale returns to 1, all over 800 ms.
             DoubleAnimationUsingKeyFrames translateXAnimation = new DoubleAnimationUsingKeyFrames();
-            translateXAnimation.KeyFrames.Clear();
-            SplineDoubleKeyFrame translateTransfmorXSX = new SplineDoubleKeyFrame(
+            SplineDoubleKeyFrame translateXKeyFrame = new SplineDoubleKeyFrame(
                 relativeLocation.X, TimeSpan.FromMilliseconds(800));
-            translateTransfmorXSX.KeySpline = new KeySpline(0, 0.25, 0.25, 1);
-            translateXAnimation.KeyFrames.Add(translateTransfmorXSX);
+            translateXKeyFrame.KeySpline = new KeySpline(0, 0.25, 0.25, 1);
+            translateXAnimation.KeyFrames.Add(translateXKeyFrame);
             // Once the copy is back, the real item is shown again and the copy is emptied for the
             // next open.
             translateXAnimation.Completed += (o, e) =>
@@ -102,8 +99,6 @@ namespace MeltaDex.Views
             // Expects the group built in OpenBookAnimation: child 0 is the ScaleTransform and
             // child 1 is the TranslateTransform.
             TransformGroup transformGroup = ItemBorder.RenderTransform as TransformGroup;
-
-            ItemBorder.RenderTransform = transformGroup;
 
             (transformGroup.Children[1] as TranslateTransform).BeginAnimation(TranslateTransform.XProperty, translateXAnimation);
             (transformGroup.Children[1] as TranslateTransform).BeginAnimation(TranslateTransform.YProperty, translateYAnimation);
@@ -126,9 +121,9 @@ namespace MeltaDex.Views
             // is refused.
             relativeLocation = item.TranslatePoint(new Point(0, 0), this);
 
-            var LibraryBook = item.DataContext as LibraryBookViewModel;
+            var libraryBook = item.DataContext as LibraryBookViewModel;
             // Busy items and items without a book do not open, and Show has nothing to reverse.
-            if (LibraryBook == null || LibraryBook.IsBusy || LibraryBook.Book == null)
+            if (libraryBook == null || libraryBook.IsBusy || libraryBook.Book == null)
             {
                 item = null;
                 return;
@@ -136,9 +131,9 @@ namespace MeltaDex.Views
 
             // A copy of the book's view is laid out at the item's size so it renders correctly
             // before it moves.
-            var userControl = LibraryBook.GetViewTemplate();
+            var userControl = libraryBook.GetViewTemplate();
             ItemBorder.Children.Add(userControl);
-            ItemBorder.DataContext = LibraryBook;
+            ItemBorder.DataContext = libraryBook;
             ItemBorder.Width = item.ActualWidth;
             ItemBorder.Height = item.ActualHeight;
             userControl.Measure(new Size(ItemBorder.Width, ItemBorder.Height));
@@ -160,12 +155,11 @@ namespace MeltaDex.Views
             t.Y = 0;
 
             DoubleAnimationUsingKeyFrames translateXAnimation = new DoubleAnimationUsingKeyFrames();
-            translateXAnimation.KeyFrames.Clear();
-            SplineDoubleKeyFrame translateTransfmorXSX = new SplineDoubleKeyFrame(
+            SplineDoubleKeyFrame translateXKeyFrame = new SplineDoubleKeyFrame(
                 centerX, TimeSpan.FromMilliseconds(800));
-            translateTransfmorXSX.KeySpline = new KeySpline(0, 0.25, 0.25, 1);
+            translateXKeyFrame.KeySpline = new KeySpline(0, 0.25, 0.25, 1);
 
-            translateXAnimation.KeyFrames.Add(translateTransfmorXSX);
+            translateXAnimation.KeyFrames.Add(translateXKeyFrame);
 
             // For example, an 800-high view and a 300-high item give centerY 250, so Y animates to
             // -250.

@@ -21,7 +21,6 @@ namespace MeltaDex.Views.LibraryBook
 		/// per book.
 		/// </summary>
 		private static Int32 bookAnimationCounter = 0; //Counter to track and raise animation events for all instances of SpineView.
-		private Random R = new Random();
 		#endregion
 		#region Dependency Properties
 
