@@ -45,8 +45,7 @@ namespace MeltaDex.Converters
                             object objCornerRadius = values[2];
                             if (objCornerRadius is CornerRadius)
                             {
-                                CornerRadius cr = (CornerRadius)objCornerRadius;
-                                cornerRadius = cr;
+                                cornerRadius = (CornerRadius)objCornerRadius;
 
                                 // Try to see if we have a border thickness
                                 if (values.Length > 3)
@@ -56,8 +55,7 @@ namespace MeltaDex.Converters
                                     object objBorderThickness = values[3];
                                     if (objBorderThickness is Thickness)
                                     {
-                                        Thickness bt = (Thickness)objBorderThickness;
-                                        borderThickness = bt;
+                                        borderThickness = (Thickness)objBorderThickness;
                                     }
                                 }
                             }

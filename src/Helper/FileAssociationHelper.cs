@@ -14,23 +14,21 @@ namespace MeltaDex.Helper
         /// <summary>
         /// Merged view of per-user and machine-wide classes, only read here.
         /// </summary>
-        private static readonly RegistryKey HKLR = Registry.ClassesRoot;
+        private static readonly RegistryKey HKCR = Registry.ClassesRoot;
 
         public static void Unregister(string progID, params string[] fileExtensions)
         {
-            string progID1 = progID;
-            Array.ForEach(fileExtensions, assoc => UnregisterFileAssociation(progID1, assoc));
-            UnregisterProgId(progID1);
+            Array.ForEach(fileExtensions, assoc => UnregisterFileAssociation(progID, assoc));
+            UnregisterProgId(progID);
         }
 
         public static void Register(string progID, string appID, string openWith, params string[] fileExtensions)
         {
-            string progID1 = progID;
             // Clearing first removes stale subkeys, such as an old Open command, before fresh ones
             // are written.
-            Unregister(progID1, fileExtensions);
-            RegisterProgId(progID1, appID, openWith);
-            Array.ForEach(fileExtensions, assoc => RegisterFileAssociation(progID1, assoc));
+            Unregister(progID, fileExtensions);
+            RegisterProgId(progID, appID, openWith);
+            Array.ForEach(fileExtensions, assoc => RegisterFileAssociation(progID, assoc));
 
             // SHCNE_ASSOCCHANGED makes Explorer refresh icons and default handlers; with
             // SHCNF_IDLIST both item pointers stay zero.
@@ -57,12 +55,12 @@ namespace MeltaDex.Helper
                     isRegistred = userAssociationValue != null && userAssociationValue.ToString() == appID;
                 }
 
-                using RegistryKey association = HKLR.OpenSubKey(fileExtension);
+                using RegistryKey association = HKCR.OpenSubKey(fileExtension);
                 if (!isRegistred && association != null)
                 {
-                    object value1 = association.GetValue(string.Empty);
-                    isRegistred = value1 != null &&
-                                  string.Equals(value1.ToString(), appID, StringComparison.OrdinalIgnoreCase);
+                    object associationValue = association.GetValue(string.Empty);
+                    isRegistred = associationValue != null &&
+                                  string.Equals(associationValue.ToString(), appID, StringComparison.OrdinalIgnoreCase);
                 }
             }
             catch (Exception ex)
@@ -109,9 +107,8 @@ namespace MeltaDex.Helper
                 // missing ProgID a no-op.
                 ClassesRoot.DeleteSubKeyTree(progId);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string message = ex.Message;
             }
         }
 
@@ -135,9 +132,8 @@ namespace MeltaDex.Helper
                 // ignored.
                 ClassesRoot.DeleteSubKeyTree(extension);
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                string message = ex.Message;
             }
         }
 

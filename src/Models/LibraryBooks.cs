@@ -37,9 +37,8 @@ namespace MeltaDex.Models
 
                 return true;
             }
-            catch (Exception e)
+            catch (Exception)
             {
-                string message = e.Message;
             }
 
             // Callers learn only false; the exception is discarded.
