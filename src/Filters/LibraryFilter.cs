@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Linq;
 using MeltaDex.ViewModels;
 
 #pragma warning disable CS1591
